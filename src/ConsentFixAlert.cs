@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ConsentFixAlert : MonoBehaviour {
+	void Update () {
+        
+	}
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+
+/// <summary>
+/// Offsets the car shadow from the Rigidbody2D rotation so it shifts as the car turns.
+/// </summary>
+public class ShadowControl : MonoBehaviour
+{
+
+    private Rigidbody2D Rb;
+    public GameObject CarShadow;
+    public float shadowMagnitude = 0.25f;
+    private float ShadowXPosition;
+    private float shadowYPosition;
+
+    private float CarRotation;
+    private float Slope;
+    private float mulitplier;
+    private float CarRotationAbs;
+
+    // Use this for initialization
+    void Start()
+    {
+        Rb = GetComponent<Rigidbody2D>();
+        // Shadow offset changes linearly with angle: with magnitude 0.25, each degree moves it
+        // 0.25/90 ≈ 0.0028 units.
+        Slope = shadowMagnitude / 90;
+        mulitplier = 1;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        CarRotation = Rb.rotation;
+
+        // Folds positive angles into the range -180 to 180 by quadrant; for example 300 gives
+        // quadrant 3 and -90 + 30 = -60. Negative angles are left as they are.
+        if (CarRotation > 0)
+        {
+            int temp = ((int)CarRotation / 90) % (4); // to get the multiple of 90
+
+            if (temp < 1)
+                CarRotation = CarRotation % 90;
+            else if (temp < 2)
+                CarRotation = 90 + (CarRotation % 90);
+            else if (temp < 3)
+                CarRotation = -180 + (CarRotation % 90);
+            else if (temp < 4)
+                CarRotation = -90 + (CarRotation % 90);
+
+        }
+
+        CarRotationAbs = Mathf.Abs(CarRotation);
+
+        if (CarRotation < 0)
+        {
+            mulitplier = -1;
+        }
+        else
+        {
+            mulitplier = 1;
+        }
+        // Angles beyond ±180 match neither branch, so the last computed position is kept.
+        if (CarRotationAbs >= 0 && CarRotationAbs <= 90)
+        {
+            ShadowXPosition = -Slope * CarRotation;
+            shadowYPosition = mulitplier * Slope * CarRotation - shadowMagnitude;
+        }
+        else if (CarRotationAbs > 90 && CarRotationAbs <= 180)
+        {
+            ShadowXPosition = Slope * CarRotation - mulitplier * shadowMagnitude * 2;
+            shadowYPosition = mulitplier * Slope * CarRotation - shadowMagnitude;
+        }
+        CarShadow.transform.localPosition = new Vector3(ShadowXPosition, shadowYPosition, 0);
+    }
+
+
+}

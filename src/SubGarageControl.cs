@@ -1,0 +1,300 @@
+using DG.Tweening;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// One garage section, either Normal (cash or social unlock), Video (rewarded ads) or Legendary
+/// (VIP), over car ids IndexMin up to but not including IndexMax.
+/// </summary>
+public class SubGarageControl : MonoBehaviour
+{
+
+    public int IndexMin;
+    public int IndexMax;
+    public bool Normal;
+    public bool Video;
+    public bool Legendary;
+    public ButtonControl[] CarButtons;
+    public Sprite[] CarSprites;
+    public Sprite[] CarShadowSprites;
+    public List<int> UnlockedCar;
+    public List<int> LockedCar;
+    public GarageControl Garage;
+    public SelectedCarPanelControl SCPC;
+    public GameObject VIPPanel;
+
+    public void RepresentButtonForFirstTime()
+    {
+        int temp = 0;
+        // CarButtons and the sprite arrays are indexed by temp from 0, so they need at least
+        // IndexMax - IndexMin entries.
+        for (int i = IndexMin; i < IndexMax; i++)
+        {
+            CarButtons[temp].CarId = i;
+            CarButtons[temp].SCPC = SCPC;
+            CarButtons[temp].SGC = this;
+            if (!Legendary)
+            {
+                CarButtons[temp].CarSprite = CarSprites[temp];
+                CarButtons[temp].CarShadowSprite = CarShadowSprites[temp];
+            }
+            if (Normal)
+            {
+                // Car 0 is always unlocked. Car 1 is left out of both random-unlock lists and is
+                // marked as not an insta button.
+                if (PlayerPrefs.GetInt("NormalCar" + i.ToString()) == 1 || i == 0)
+                {
+                    CarButtons[temp].isUnlocked = true;
+                    if(i!=1)
+                    UnlockedCar.Add(temp);
+                    if (PlayerPrefs.GetString("CarType") == "NormalCar" && PlayerPrefs.GetInt("CarId") == i)
+                    {
+                        CarButtons[temp].isSelected = true;
+                    }
+                }
+                else
+                {
+                    if (i != 1)
+                        LockedCar.Add(temp);
+                }
+                if (i == 1)
+                {
+                    CarButtons[temp].isInstaButton = false;
+                }
+            }
+            if (Video)
+            {
+                if (PlayerPrefs.GetInt("VideoCar" + i.ToString()) == 1)
+                {
+                    CarButtons[temp].isUnlocked = true;
+                    if (PlayerPrefs.GetString("CarType") == "VideoCar" && PlayerPrefs.GetInt("CarId") == i)
+                    {
+                        CarButtons[temp].isSelected = true;
+                    }
+                }
+                else if (PlayerPrefs.GetInt("VideoRemained" + i.ToString()) == 0)
+                {
+                    PlayerPrefs.SetInt("VideoRemained" + i.ToString(), 4);
+                    CarButtons[temp].NumberOfVideoRemained = PlayerPrefs.GetInt("VideoRemained" + i.ToString());
+                }
+                else
+                {
+                    CarButtons[temp].NumberOfVideoRemained = PlayerPrefs.GetInt("VideoRemained" + i.ToString());
+                }
+                CarButtons[temp].isVideoButton = true;
+
+            }
+            if (Legendary)
+            {
+                if (PlayerPrefs.GetInt("VIP") == 1)
+                {
+                    CarButtons[temp].isUnlocked = true;
+                    if (PlayerPrefs.GetString("CarType") == "VIPCar" && PlayerPrefs.GetInt("CarId") == i)
+                    {
+                        CarButtons[temp].isSelected = true;
+                    }
+                }
+                else
+                {
+                    CarButtons[temp].isUnlocked = false;
+                    CarButtons[temp].isSelected = false;
+                }
+                CarButtons[temp].isVIPButton = true;
+            }
+            CarButtons[temp].RepresentButton();
+            temp++;
+        }
+    }
+
+    /// <summary>
+    /// Selects an owned car; otherwise tries this section's unlock path.
+    /// </summary>
+    public void UnlockCar(int CarId, bool instaCar)
+    {
+        if (Normal)
+        {
+            if (PlayerPrefs.GetInt("NormalCar" + CarId.ToString()) == 1)
+            {
+                PlayerPrefs.SetString("CarType", "NormalCar");
+                PlayerPrefs.SetInt("CarId", CarId);
+                Garage.represetAllTheButtons();
+            }
+            else if (instaCar)
+            {
+                // The social unlock needs network access; without it nothing changes.
+                if (Application.internetReachability != NetworkReachability.NotReachable)
+                {
+                    Application.OpenURL("https://www.instagram.com/welvavex/");
+                    PlayerPrefs.SetInt("NormalCar" + CarId.ToString(), 1);
+                    PlayerPrefs.SetString("CarType", "NormalCar");
+                    PlayerPrefs.SetInt("CarId", CarId);
+                    // A tween to the current scale acts only as a 0.5 s delay before the redraw
+                    // and unlock animation.
+                    transform.DOScale(transform.localScale.x, 0.5f).OnComplete(() =>
+                    {
+                        Garage.represetAllTheButtons();
+                        // Here CarButtons is indexed by car id, which matches the button index
+                        // only when IndexMin is 0.
+                        CarButtons[CarId].PlayUnlockAnimation();
+                    });
+                }
+            }
+        }
+        if (Video)
+        {
+            if (PlayerPrefs.GetInt("VideoCar" + CarId.ToString()) == 1)
+            {
+                PlayerPrefs.SetString("CarType", "VideoCar");
+                PlayerPrefs.SetInt("CarId", CarId);
+                Garage.represetAllTheButtons();
+            }
+            else if (Singleton<AdController>.Instance.RewardedVideoAvailable)
+            {
+                Singleton<AdController>.Instance.RewardType = "CarReward";
+                Singleton<AdController>.Instance.CarId = CarId;
+                Singleton<AdController>.Instance.ShowRewardedVideo();
+            }
+        }
+        if (Legendary)
+        {
+            if (PlayerPrefs.GetInt("VIP") == 0)
+            {
+                VIPPanel.SetActive(true);
+            }
+            else
+            {
+                PlayerPrefs.SetString("CarType", "VIPCar");
+                PlayerPrefs.SetInt("CarId", CarId);
+                Garage.represetAllTheButtons();
+            }
+
+        }
+    }
+
+    /// <summary>
+    /// Redraws from PlayerPrefs, clearing selection on every button except the stored CarType and
+    /// CarId.
+    /// </summary>
+    public void RepresentAllButtons()
+    {
+        for (int i = 0; i < CarButtons.Length; i++)
+        {
+            if (Normal)
+            {
+                if (PlayerPrefs.GetInt("NormalCar" + CarButtons[i].CarId.ToString()) == 1)
+                {
+                    CarButtons[i].isUnlocked = true;
+                }
+                if (PlayerPrefs.GetString("CarType") == "NormalCar" && PlayerPrefs.GetInt("CarId") == CarButtons[i].CarId)
+                {
+                    CarButtons[i].isSelected = true;
+                }
+                else
+                {
+                    CarButtons[i].isSelected = false;
+                }
+            }
+            if (Video)
+            {
+                if (PlayerPrefs.GetInt("VideoCar" + CarButtons[i].CarId.ToString()) == 1)
+                {
+                    CarButtons[i].isUnlocked = true;
+                }
+                else
+                {
+                    CarButtons[i].NumberOfVideoRemained = PlayerPrefs.GetInt("VideoRemained" + CarButtons[i].CarId.ToString());
+                }
+                if (PlayerPrefs.GetString("CarType") == "VideoCar" && PlayerPrefs.GetInt("CarId") == CarButtons[i].CarId)
+                {
+                    CarButtons[i].isSelected = true;
+                }
+                else
+                {
+                    CarButtons[i].isSelected = false;
+                }
+            }
+            if (Legendary)
+            {
+                if (PlayerPrefs.GetInt("VIP") == 1)
+                {
+                    CarButtons[i].isUnlocked = true;
+                    if (PlayerPrefs.GetString("CarType") == "VIPCar" && PlayerPrefs.GetInt("CarId") == CarButtons[i].CarId)
+                    {
+                        CarButtons[i].isSelected = true;
+                    }
+                    else
+                        CarButtons[i].isSelected = false;
+
+                }
+                else
+                {
+                    CarButtons[i].isUnlocked = false;
+                    CarButtons[i].isSelected = false;
+                }
+
+                CarButtons[i].isVIPButton = true;
+
+            }
+            CarButtons[i].RepresentButton();
+        }
+    }
+
+    public void UnlockRandomCar()
+    {
+        StartCoroutine(SelectedCarAnimation());
+    }
+
+    /// <summary>
+    /// Flashes random locked cars, then unlocks the one it lands on, charges 1000 cash and selects
+    /// it.
+    /// </summary>
+    IEnumerator SelectedCarAnimation()
+    {
+        float waitTime = 0.1f;
+        int NumberOfCarsLocked = LockedCar.Count;
+        // Five flashes per locked car, capped at 20, with each wait 0.01 s longer than the one
+        // before.
+        int NumberOfIteration = NumberOfCarsLocked * 5;
+        if (NumberOfIteration >= 20)
+            NumberOfIteration = 20;
+        List<int> LockedCarRef = new List<int>();
+        LockedCarRef.AddRange(LockedCar);
+        // An empty LockedCar makes this throw, so at least one car must be locked.
+        int NextAnimationCar = LockedCarRef[Random.Range(0, LockedCarRef.Count)];
+        if (NumberOfCarsLocked != 1)
+            for (int i = 0; i < NumberOfIteration; i++)
+            {
+                CarButtons[NextAnimationCar].PlaySlectionAnimation();
+                yield return new WaitForSeconds(waitTime);
+                LockedCarRef.Clear();
+                // The car that just flashed is excluded so no car flashes twice in a row.
+                for (int j = 0; j < LockedCar.Count; j++)
+                {
+                    if (LockedCar[j] != NextAnimationCar)
+                    {
+                        LockedCarRef.Add(LockedCar[j]);
+                    }
+                }
+                NextAnimationCar = LockedCarRef[Random.Range(0, LockedCarRef.Count)];
+                waitTime += 0.01f;
+
+            }
+        else
+        {
+            NextAnimationCar = LockedCarRef[0];
+        }
+        LockedCar.Remove(NextAnimationCar);
+        PlayerPrefs.SetInt("NormalCar" + CarButtons[NextAnimationCar].CarId.ToString(), 1);
+        PlayerPrefs.SetString("CarType", "NormalCar");
+        PlayerPrefs.SetInt("CarId", CarButtons[NextAnimationCar].CarId);
+        Garage.represetAllTheButtons();
+        Garage.EndOfCharacterUlock();
+        // Cash is deducted without a check here, so callers must make sure the balance is enough.
+        PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") - 1000);
+        CarButtons[NextAnimationCar].PlayUnlockAnimation();
+        if(HomePanelControl.Instance)
+            HomePanelControl.Instance.CheckForButtonState();
+
+    }
+}
