@@ -80,6 +80,7 @@ public partial class AdController : Singleton<AdController>
 
     private void OnEnable()
     {
+        MoPubManager.OnSdkInitializedEvent += this.OnSdkInitializedEvent;
         bannerView.OnAdLoaded += this.OnAdLoadedEvent;
         bannerView.OnAdFailedToLoad += this.OnAdFailedEvent;
 
@@ -114,6 +115,7 @@ public partial class AdController : Singleton<AdController>
     /// </summary>
     private void OnDisable()
     {
+        MoPubManager.OnSdkInitializedEvent -= this.OnSdkInitializedEvent;
         bannerView.OnAdLoaded -= this.OnAdLoadedEvent;
         bannerView.OnAdFailedToLoad -= this.OnAdFailedEvent;
 
@@ -216,6 +218,11 @@ public partial class AdController : Singleton<AdController>
     }
 
     #region BannerAd
+    private void LoadBanner()
+    {
+        bannerView.LoadAd(new AdRequest.Builder().Build());
+    }
+
     public void ShowBanner()
     {
             bannerView.Show();
@@ -228,6 +235,10 @@ public partial class AdController : Singleton<AdController>
     #endregion
 
     #region InterstitialAd
+    private void LoadInterstitials()
+    {
+        interstitial.LoadAd(new AdRequest.Builder().Build());
+    }
 
     public void ShowInterstitial()
     {
@@ -247,6 +258,10 @@ public partial class AdController : Singleton<AdController>
     #endregion
 
     #region RewardedVideo
+    private void LoadRewardedVideo()
+    {
+        rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), adsVideoreWardAndroid);
+    }
 
     public void ShowRewardedVideo()
     {

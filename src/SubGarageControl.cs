@@ -41,8 +41,8 @@ public class SubGarageControl : MonoBehaviour
             }
             if (Normal)
             {
-                // Car 0 is always unlocked. Car 1 is left out of both random-unlock lists and is
-                // marked as not an insta button.
+                // Car 0 is always unlocked. Car 1, the Instagram car, is left out of both
+                // random-unlock lists.
                 if (PlayerPrefs.GetInt("NormalCar" + i.ToString()) == 1 || i == 0)
                 {
                     CarButtons[temp].isUnlocked = true;
@@ -60,7 +60,7 @@ public class SubGarageControl : MonoBehaviour
                 }
                 if (i == 1)
                 {
-                    CarButtons[temp].isInstaButton = false;
+                    CarButtons[temp].isInstaButton = true;
                 }
             }
             if (Video)
