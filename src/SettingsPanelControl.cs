@@ -125,6 +125,8 @@ public class SettingsPanelControl : MonoBehaviour
             }
             else
             {
+                animmationRunning = true;
+
                 settingsButton.transform.DORotate(new Vector3(0, 0, 0), 0.5f);
                 SettingsBG.transform.DOScaleX(0, 0.5f).SetEase(Ease.InBack);
                 // Closing staggers in reverse order, so Audio is the last to shrink and carries
