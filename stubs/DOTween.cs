@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InBack, OutBack }
+    public enum Ease { Unset, InBack, OutBack }
 
     public enum LoopType { Restart, Yoyo }
 

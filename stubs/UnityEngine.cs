@@ -75,7 +75,7 @@ namespace UnityEngine
         internal bool kept;
         internal readonly List<Component> components = new List<Component>();
 
-        public GameObject(string name = "New Game Object")
+        public GameObject(string name)
         {
             this.name = name;
             Add(typeof(Transform));
@@ -318,7 +318,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => a + -1 * b;
         public static Vector3 operator *(float d, Vector3 a) => new Vector3(d * a.x, d * a.y, d * a.z);
         public static Vector3 operator *(Vector3 a, float d) => d * a;
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Color
@@ -383,7 +382,7 @@ namespace UnityEngine
         public static void DeleteAll() => values.Clear();
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
