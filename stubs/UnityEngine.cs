@@ -65,8 +65,7 @@ namespace UnityEngine
             t.gameObject.kept = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Host.objects.Where(o => o && o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Host.Live<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -228,8 +227,10 @@ namespace UnityEngine
 
         static GameObject Root(GameObject go) => go.transform.parent is null ? go : Root(go.transform.parent.gameObject);
 
-        static MonoBehaviour[] Running() =>
-            objects.Where(o => o && o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(m => m.enabled).ToArray();
+        /// <summary>The components of type T on live, active objects.</summary>
+        internal static IEnumerable<T> Live<T>() => objects.Where(o => o && o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
+
+        static MonoBehaviour[] Running() => Live<MonoBehaviour>().Where(m => m.enabled).ToArray();
 
         /// <summary>Calls Awake, OnEnable and OnDisable where an object's state has changed.</summary>
         internal static void Sync()
