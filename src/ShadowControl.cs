@@ -32,8 +32,11 @@ public class ShadowControl : MonoBehaviour
     {
         CarRotation = Rb.rotation;
 
-        // Folds positive angles into the range -180 to 180 by quadrant; for example 300 gives
-        // quadrant 3 and -90 + 30 = -60. Negative angles are left as they are.
+        // Angles below -180 are first turned positive by whole turns; positive angles then fold
+        // into the range -180 to 180 by quadrant, for example 300 gives quadrant 3 and -90 + 30 = -60.
+        if (CarRotation < -180)
+            CarRotation = CarRotation % 360 + 360;
+
         if (CarRotation > 0)
         {
             int temp = ((int)CarRotation / 90) % (4); // to get the multiple of 90
@@ -59,7 +62,6 @@ public class ShadowControl : MonoBehaviour
         {
             mulitplier = 1;
         }
-        // Angles beyond ±180 match neither branch, so the last computed position is kept.
         if (CarRotationAbs >= 0 && CarRotationAbs <= 90)
         {
             ShadowXPosition = -Slope * CarRotation;

@@ -38,8 +38,8 @@ public class SpriteAnimator : MonoBehaviour
         }
         PlayWalkAnimation = true;
 
-        // Each call starts a further coroutine, so repeated calls while playing advance the frames
-        // faster.
+        // A call replaces the running coroutine, so repeated calls don't advance the frames faster.
+        StopAllCoroutines();
         StartCoroutine(WalkAnimation());
     }
 

@@ -56,7 +56,7 @@ public class SpriteDisabler : MonoBehaviour
         {
             GetComponent<SpriteRenderer>().DOFade(0, 0.5f);
             // Small objects grow to an absolute x scale of 0.5; others grow by 1.6 times.
-            if (transform.localScale.x < 1)
+            if (Mathf.Abs(transform.localScale.x) < 1)
                 transform.DOScale((0.5f / Mathf.Abs(transform.localScale.x)) * transform.localScale, 0.5f);
             else
                 transform.DOScale(1.6f * transform.localScale, 0.5f);

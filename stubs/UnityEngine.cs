@@ -138,6 +138,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
         public void CancelInvoke() => Host.invokes.RemoveAll(i => ReferenceEquals(i.target, this));
         public void StartCoroutine(IEnumerator routine) => Host.Resume((this, routine, 0, 0));
+        public void StopAllCoroutines() => Host.routines.RemoveAll(r => ReferenceEquals(r.target, this));
 
         // Calls the engine message of that name, whatever its access, as Unity does.
         internal void Send(string message, object value = null)
@@ -162,7 +163,7 @@ namespace UnityEngine
         public static readonly Dictionary<int, Action> Scenes = new Dictionary<int, Action>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<(MonoBehaviour target, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
-        static readonly List<(MonoBehaviour target, IEnumerator routine, int frame, float at)> routines = new List<(MonoBehaviour, IEnumerator, int, float)>();
+        internal static readonly List<(MonoBehaviour target, IEnumerator routine, int frame, float at)> routines = new List<(MonoBehaviour, IEnumerator, int, float)>();
         internal static int? sceneToLoad;
         static int frame;
         static bool syncing, again;

@@ -379,7 +379,7 @@ public class JobTests : EngineTest
     public void ShadowSitsByTheCarRotation()
     {
         var shadow = Shadow();
-        foreach (var (rotation, x, y) in new[] { (0f, 0f, -0.25f), (45f, -0.125f, -0.125f), (135f, -0.125f, 0.125f) })
+        foreach (var (rotation, x, y) in new[] { (0f, 0f, -0.25f), (45f, -0.125f, -0.125f), (135f, -0.125f, 0.125f), (-200f, -0.0556f, 0.1944f) })
         {
             Vector3 at = ShadowAt(shadow, rotation);
             Assert.Equal(x, at.x, 4);
