@@ -26,18 +26,18 @@ public class SubGarageControl : MonoBehaviour
 
     public void RepresentButtonForFirstTime()
     {
-        int temp = 0;
-        // CarButtons and the sprite arrays are indexed by temp from 0, so they need at least
+        int buttonIndex = 0;
+        // CarButtons and the sprite arrays are indexed by buttonIndex from 0, so they need at least
         // IndexMax - IndexMin entries.
         for (int i = IndexMin; i < IndexMax; i++)
         {
-            CarButtons[temp].CarId = i;
-            CarButtons[temp].SCPC = SCPC;
-            CarButtons[temp].SGC = this;
+            CarButtons[buttonIndex].CarId = i;
+            CarButtons[buttonIndex].SCPC = SCPC;
+            CarButtons[buttonIndex].SGC = this;
             if (!Legendary)
             {
-                CarButtons[temp].CarSprite = CarSprites[temp];
-                CarButtons[temp].CarShadowSprite = CarShadowSprites[temp];
+                CarButtons[buttonIndex].CarSprite = CarSprites[buttonIndex];
+                CarButtons[buttonIndex].CarShadowSprite = CarShadowSprites[buttonIndex];
             }
             if (Normal)
             {
@@ -45,65 +45,65 @@ public class SubGarageControl : MonoBehaviour
                 // random-unlock lists.
                 if (PlayerPrefs.GetInt("NormalCar" + i.ToString()) == 1 || i == 0)
                 {
-                    CarButtons[temp].isUnlocked = true;
+                    CarButtons[buttonIndex].isUnlocked = true;
                     if(i!=1)
-                    UnlockedCar.Add(temp);
+                    UnlockedCar.Add(buttonIndex);
                     if (PlayerPrefs.GetString("CarType") == "NormalCar" && PlayerPrefs.GetInt("CarId") == i)
                     {
-                        CarButtons[temp].isSelected = true;
+                        CarButtons[buttonIndex].isSelected = true;
                     }
                 }
                 else
                 {
                     if (i != 1)
-                        LockedCar.Add(temp);
+                        LockedCar.Add(buttonIndex);
                 }
                 if (i == 1)
                 {
-                    CarButtons[temp].isInstaButton = true;
+                    CarButtons[buttonIndex].isInstaButton = true;
                 }
             }
             if (Video)
             {
                 if (PlayerPrefs.GetInt("VideoCar" + i.ToString()) == 1)
                 {
-                    CarButtons[temp].isUnlocked = true;
+                    CarButtons[buttonIndex].isUnlocked = true;
                     if (PlayerPrefs.GetString("CarType") == "VideoCar" && PlayerPrefs.GetInt("CarId") == i)
                     {
-                        CarButtons[temp].isSelected = true;
+                        CarButtons[buttonIndex].isSelected = true;
                     }
                 }
                 else if (PlayerPrefs.GetInt("VideoRemained" + i.ToString()) == 0)
                 {
                     PlayerPrefs.SetInt("VideoRemained" + i.ToString(), 4);
-                    CarButtons[temp].NumberOfVideoRemained = PlayerPrefs.GetInt("VideoRemained" + i.ToString());
+                    CarButtons[buttonIndex].NumberOfVideoRemained = PlayerPrefs.GetInt("VideoRemained" + i.ToString());
                 }
                 else
                 {
-                    CarButtons[temp].NumberOfVideoRemained = PlayerPrefs.GetInt("VideoRemained" + i.ToString());
+                    CarButtons[buttonIndex].NumberOfVideoRemained = PlayerPrefs.GetInt("VideoRemained" + i.ToString());
                 }
-                CarButtons[temp].isVideoButton = true;
+                CarButtons[buttonIndex].isVideoButton = true;
 
             }
             if (Legendary)
             {
                 if (PlayerPrefs.GetInt("VIP") == 1)
                 {
-                    CarButtons[temp].isUnlocked = true;
+                    CarButtons[buttonIndex].isUnlocked = true;
                     if (PlayerPrefs.GetString("CarType") == "VIPCar" && PlayerPrefs.GetInt("CarId") == i)
                     {
-                        CarButtons[temp].isSelected = true;
+                        CarButtons[buttonIndex].isSelected = true;
                     }
                 }
                 else
                 {
-                    CarButtons[temp].isUnlocked = false;
-                    CarButtons[temp].isSelected = false;
+                    CarButtons[buttonIndex].isUnlocked = false;
+                    CarButtons[buttonIndex].isSelected = false;
                 }
-                CarButtons[temp].isVIPButton = true;
+                CarButtons[buttonIndex].isVIPButton = true;
             }
-            CarButtons[temp].RepresentButton();
-            temp++;
+            CarButtons[buttonIndex].RepresentButton();
+            buttonIndex++;
         }
     }
 
@@ -149,11 +149,11 @@ public class SubGarageControl : MonoBehaviour
                 PlayerPrefs.SetInt("CarId", CarId);
                 Garage.represetAllTheButtons();
             }
-            else if (Singleton<AdController>.Instance.RewardedVideoAvailable)
+            else if (AdController.Instance.RewardedVideoAvailable)
             {
-                Singleton<AdController>.Instance.RewardType = "CarReward";
-                Singleton<AdController>.Instance.CarId = CarId;
-                Singleton<AdController>.Instance.ShowRewardedVideo();
+                AdController.Instance.RewardType = "CarReward";
+                AdController.Instance.CarId = CarId;
+                AdController.Instance.ShowRewardedVideo();
             }
         }
         if (Legendary)
