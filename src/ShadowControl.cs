@@ -39,15 +39,15 @@ public class ShadowControl : MonoBehaviour
 
         if (CarRotation > 0)
         {
-            int temp = ((int)CarRotation / 90) % (4); // to get the multiple of 90
+            int quadrant = ((int)CarRotation / 90) % 4; // to get the multiple of 90
 
-            if (temp < 1)
+            if (quadrant < 1)
                 CarRotation = CarRotation % 90;
-            else if (temp < 2)
+            else if (quadrant < 2)
                 CarRotation = 90 + (CarRotation % 90);
-            else if (temp < 3)
+            else if (quadrant < 3)
                 CarRotation = -180 + (CarRotation % 90);
-            else if (temp < 4)
+            else if (quadrant < 4)
                 CarRotation = -90 + (CarRotation % 90);
 
         }
