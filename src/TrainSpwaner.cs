@@ -60,11 +60,11 @@ public class TrainSpwaner : MonoBehaviour
         }
         else if (rotation == -90)
         {
-            newtrain.transform.position = transform.position - new Vector3(6, 0, 0); ;
+            newtrain.transform.position = transform.position - new Vector3(6, 0, 0);
         }
         else if (rotation == 0)
         {
-            newtrain.transform.position = transform.position - new Vector3(0, 6, 0); ;
+            newtrain.transform.position = transform.position - new Vector3(0, 6, 0);
         }
         else if (rotation == 180)
         {
