@@ -3,7 +3,7 @@ using System;
 using UnityEngine.UI;
 using GoogleMobileAds.Api;
 
-public partial class AdController : Singleton<AdController>
+public class AdController : Singleton<AdController>
 {
 	/// <summary>
 	/// Never set in this class.

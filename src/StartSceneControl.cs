@@ -7,9 +7,9 @@ using UnityEngine.SocialPlatforms.Impl;
 public class StartSceneControl : MonoBehaviour
 {
 
-	[SerializeField] private UnityEngine.UI.Image splash_iPhoneX;
-	[SerializeField] private UnityEngine.UI.Image splash_iPhone;
-	[SerializeField] private UnityEngine.UI.Image splash_iPad;
+	[SerializeField] private Image splash_iPhoneX;
+	[SerializeField] private Image splash_iPhone;
+	[SerializeField] private Image splash_iPad;
     private bool isTabletDevice = false;
 
     /// <summary>
